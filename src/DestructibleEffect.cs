@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class DestructibleEffect : MonoBehaviour
+{
+    public GameObject[] destructibleElements;
+    public string[] destroyAnimTriggers;
+    public Animator myAnimator;
+    public bool dissociateFromParent;
+    public string idleTrigger = "Idle";
+
+    /// <summary>
+    /// Shows the broken pieces and plays one destroy animation chosen at random.
+    /// destroyAnimTriggers must not be empty, or the index lookup throws.
+    /// </summary>
+    public void PlayDestructible()
+    {
+        // Detaching has to happen before the pieces are activated, so they are no longer tied to a
+        // parent that may be hidden or moved.
+        if(dissociateFromParent)
+        {
+            DissociateFromParent();
+        }
+        SetElementsActive(true);
+
+        // The int overload of Random.Range excludes the upper bound, so with 3 triggers the result
+        // is 0, 1 or 2.
+        int destroyRandomizer = Random.Range(0, destroyAnimTriggers.Length);
+
+        myAnimator.SetTrigger(destroyAnimTriggers[destroyRandomizer]);
+    }
+
+    /// <summary>
+    /// Hides the pieces and sends the animator back to idle so the prop can be shown again.
+    /// </summary>
+    public void Reset()
+    {
+        SetElementsActive(false);
+        myAnimator.SetTrigger(idleTrigger);
+    }
+
+    void DissociateFromParent()
+    {
+        foreach(GameObject obj in destructibleElements)
+        {
+            // Each call moves a piece up one level, so calling it twice lifts the pieces two
+            // levels. A piece already at the root has no grandparent.
+            obj.transform.parent = obj.transform.parent.parent;
+        }
+    }
+
+    void SetElementsActive(bool isActive)
+    {
+        foreach (GameObject obj in destructibleElements)
+        {
+            obj.SetActive(isActive);
+        }
+    }
+
+    public void DisableBreakables()
+    {
+        SetElementsActive(false);
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace GarleLin {
+	public class ActiveSceneSetter : MonoBehaviour {
+		void Awake () {
+		}
+
+	}
+}

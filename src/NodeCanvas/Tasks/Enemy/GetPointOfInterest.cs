@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using NodeCanvas.Framework;
+using ParadoxNotion.Design;
+using UnityEngine;
+
+namespace NodeCanvas.Tasks.Enemy
+{
+    using Node = NodeCanvas.Framework.Node;
+
+    /// <summary>
+    /// Copies one transform from the PointsOfInterest blackboard list into saveAs.
+    /// </summary>
+    [Category("AP2/Enemies")]
+    public class GetPointOfInterest : ActionTask
+    {
+        private static string bbVarName = "PointsOfInterest";
+
+        public int index;
+        public BBParameter<GameObject> saveAs;
+
+        protected override void OnExecute()
+        {
+            Variable<List<Transform>> list = blackboard.GetVariable<List<Transform>>(bbVarName);
+            // Throws when index is outside the list.
+            saveAs.value = list.value[index].gameObject;
+            EndAction();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Probinsyano2
+{
+	public class BulletDeflectScoreData : ScriptableObject
+	{
+		/// <summary>
+		/// Score given for deflecting a bullet.
+		/// </summary>
+		public ScoreType rewardOnHit;
+		public int score;
+	}
+}

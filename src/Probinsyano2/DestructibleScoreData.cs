@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Probinsyano2
+{
+	public class DestructibleScoreData : ScriptableObject
+	{
+		/// <summary>
+		/// Score given for hitting a destructible.
+		/// </summary>
+		public ScoreType rewardOnHit;
+		public int score;
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Probinsyano2
+{
+	public class HostageScoreData : ScriptableObject
+	{
+		/// <summary>
+		/// Score given for a hostage event.
+		/// </summary>
+		public ScoreType rewardOnHit;
+		public int score;
+	}
+}
