@@ -643,4 +643,24 @@ namespace UnityEvents
     {
 
     }
+    [System.Serializable]
+    public class S : UnityEngine.Events.UnityEvent<string>
+    {
+
+    }
+    [System.Serializable]
+    public class I : UnityEngine.Events.UnityEvent<int>
+    {
+
+    }
+    [System.Serializable]
+    public class II : UnityEngine.Events.UnityEvent<int, int>
+    {
+
+    }
+    [System.Serializable]
+    public class F : UnityEngine.Events.UnityEvent<float>
+    {
+
+    }
 }
