@@ -10,8 +10,8 @@ namespace Probinsyano2
         /// <summary>
         /// Score given when armor is hit and when it is removed.
         /// </summary>
-        public ScoreType rewardOnHit;
-        public ScoreType rewardOnRemoved;
+        public RewardType rewardOnHit;
+        public RewardType rewardOnRemoved;
         /// <summary>
         /// Combo points and streak values for kevlar, helmet and shield.
         /// </summary>

@@ -7,7 +7,7 @@ namespace Probinsyano2
 		/// <summary>
 		/// Score given for hitting a destructible.
 		/// </summary>
-		public ScoreType rewardOnHit;
+		public RewardType rewardOnHit;
 		public int score;
 	}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using com.ootii.Messages;
+using DarkTonic.CoreGameKit;
 using Timers;
 
 namespace Probinsyano2

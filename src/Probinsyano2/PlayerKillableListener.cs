@@ -2,7 +2,6 @@ using DarkTonic.CoreGameKit;
 using UnityEngine.Events;
 using UnityEngine;
 using com.ootii.Messages;
-using com.ootii.Messages.Samples;
 using Com.LuisPedroFonseca.ProCamera2D;
 
 namespace Probinsyano2 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using Timers;
 using UnityEngine;
 using UnityEngine.UI;

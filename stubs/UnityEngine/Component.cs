@@ -119,6 +119,7 @@ namespace UnityEngine
         internal readonly MonoBehaviour owner;
         internal object waitingOn;
         internal float resumeAt;
+        internal int yieldedFrame;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)

@@ -102,4 +102,6 @@ namespace UnityEngine
     public class TrailRenderer : Renderer { }
 
     public class Sprite : Object { }
+
+    public sealed class AnimationState { }
 }

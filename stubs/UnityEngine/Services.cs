@@ -98,6 +98,8 @@ namespace UnityEngine
     {
         public static int width = 1920;
         public static int height = 1080;
+
+        internal static void Clear() { width = 1920; height = 1080; }
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32 }
@@ -112,12 +114,14 @@ namespace UnityEngine
 
         internal static void Press(KeyCode key) { pressed.Add(key); }
 
-        internal static void EndFrame()
+        internal static void BeginFrame()
         {
             down.Clear();
             down.UnionWith(pressed);
             pressed.Clear();
         }
+
+        internal static void EndFrame() { down.Clear(); }
 
         internal static void Clear() { pressed.Clear(); down.Clear(); multiTouchEnabled = true; }
     }
@@ -168,6 +172,11 @@ namespace UnityEngine
         public static Color color;
     }
 
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
+    }
+
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
@@ -184,4 +193,10 @@ namespace UnityEngine
         public string fileName, menuName;
         public int order;
     }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
 }

@@ -78,10 +78,14 @@ namespace UnityEngine.SceneManagement
         static int count = 1;
         public static int sceneCount { get { return count; } }
 
-        /// <summary>Scene content is the host's; an additive load counts one more scene, a single load leaves one.</summary>
+        /// <summary>Scene content is the host's; an additive load counts one more scene, a single load leaves
+        /// one and destroys the objects not kept by DontDestroyOnLoad.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             count = mode == LoadSceneMode.Additive ? count + 1 : 1;
+            if (mode == LoadSceneMode.Additive) return;
+            foreach (GameObject go in EngineHost.SceneObjects())
+                if (go.transform.parent == null && !go.dontDestroyOnLoad) Object.Destroy(go);
         }
 
         internal static void Clear() { count = 1; }
