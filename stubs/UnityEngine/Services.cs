@@ -128,15 +128,20 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly Dictionary<int, string> names = new Dictionary<int, string>
-        {
-            { 0, "Default" }, { 1, "TransparentFX" }, { 2, "Ignore Raycast" }, { 4, "Water" }, { 5, "UI" }
-        };
+        static readonly Dictionary<int, string> names = new Dictionary<int, string>();
 
         public int value;
 
         public static implicit operator int(LayerMask mask) { return mask.value; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
+
+        static LayerMask() { Clear(); }
+
+        internal static void Clear()
+        {
+            names.Clear();
+            names[0] = "Default"; names[1] = "TransparentFX"; names[2] = "Ignore Raycast"; names[4] = "Water"; names[5] = "UI";
+        }
 
         /// <summary>Host side: names a user layer, as the project's tag manager does.</summary>
         public static void SetLayerName(int layer, string name) { names[layer] = name; }
