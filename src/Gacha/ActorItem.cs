@@ -71,6 +71,7 @@ namespace Gacha {
         /// repaints later if repaintOnEnable is set.
         /// </summary>
         public void Repaint(Actor actor){
+            this.actor = actor;
             if (gameObject.activeSelf) {
                 StartCoroutine (CoRepaint (actor));   
             }

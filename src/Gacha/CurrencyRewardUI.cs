@@ -1,4 +1,3 @@
-using CrazyLabs.Extensions;
 using DarkTonic.CoreGameKit;
 using GarleLin;
 using TMPro;
@@ -28,12 +27,12 @@ namespace Gacha {
         /// </summary>
         public void Repaint(string currencyId, int amount){
             int current = SIS.DBManager.GetFunds(currencyId);
+            this.currencyId = currencyId;
 
             if (!isAnimate) {
                 current += amount;
                 SetFunds (current);
             } else {
-                this.currencyId = currencyId;
                 this.amount = amount;
             }
             

@@ -6,17 +6,18 @@ namespace Gacha {
         
         [SerializeField] protected string spawnPool;
         [SerializeField] protected Transform optionPrefab;
+        protected Transform inst;
 
         /// <summary>
-        /// Reparents the spawned instance's parent, not the instance itself.
+        /// Reparents the spawned instance under this spawner.
         /// </summary>
         public void Spawn(){
-            Transform inst = PoolManager.Pools [spawnPool].Spawn (optionPrefab);
-            inst.parent.SetParent (transform);
+            inst = PoolManager.Pools [spawnPool].Spawn (optionPrefab);
+            inst.SetParent (transform);
         }
 
         public void Despawn(){
-            PoolManager.Pools [spawnPool].Despawn (optionPrefab);
+            PoolManager.Pools [spawnPool].Despawn (inst);
         }
     }
 }

@@ -566,10 +566,6 @@ namespace Probinsyano2
         /// </summary>
         public void OnBulletArrived(IMessage msg)
         {
-            // The layer name is read before the sphere query, so the hit effect follows the
-            // previous target, not the one found at the impact point.
-            var layerMask = LayerMask.LayerToName(nearestObject.gameObject.layer);
-
             // The message data must be a boxed int, or the cast throws.
             bulletDamage = (int)msg.Data;
             SpawnOverLapSphere(lastBulletPoint, hitRadius);
@@ -580,6 +576,9 @@ namespace Probinsyano2
             {
                 nearestObject = lastNearestObject;
             }
+
+            // The layer name is read after the fallback, so the hit effect follows the target hit.
+            var layerMask = LayerMask.LayerToName(nearestObject.gameObject.layer);
 
             if (nearestObject.transform.GetComponent<Damageable>() != null)
             {

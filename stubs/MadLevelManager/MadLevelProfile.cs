@@ -25,6 +25,13 @@ namespace MadLevelManager
         public static void SetLocked(string levelName, bool locked) { SetLevelBoolean(levelName, LockedProperty, locked); }
 
         /// <summary>A level never set locked or unlocked takes its configuration's lockedByDefault (locked when it is not configured).</summary>
+        public static bool IsLocked(string levelName)
+        {
+            MadLevelConfiguration configuration = MadLevelConfiguration.GetActive();
+            MadLevelConfiguration.Level level = configuration == null ? null : configuration.levels.Find(l => l.name == levelName);
+            return IsLocked(levelName, level == null || level.lockedByDefault);
+        }
+
         internal static bool IsLocked(string levelName, bool lockedByDefault) { return LevelBoolean(levelName, LockedProperty, lockedByDefault); }
 
         static bool LevelBoolean(string levelName, string property, bool defaultValue)

@@ -104,4 +104,15 @@ namespace UnityEngine
     public class Sprite : Object { }
 
     public sealed class AnimationState { }
+
+    public static class ColorUtility
+    {
+        /// <summary>"RRGGBBAA" in hex, each channel rounded to 0-255.</summary>
+        public static string ToHtmlStringRGBA(Color color)
+        {
+            return string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", Channel(color.r), Channel(color.g), Channel(color.b), Channel(color.a));
+        }
+
+        static int Channel(float c) { return System.Math.Max(0, System.Math.Min(255, Mathf.RoundToInt(c * 255f))); }
+    }
 }

@@ -1,6 +1,5 @@
 using NodeCanvas;
 using NodeCanvas.Framework;
-using NodeCanvas.Tasks.Actions;
 using ParadoxNotion.Design;
 using Probinsyano2;
 using TMPro;

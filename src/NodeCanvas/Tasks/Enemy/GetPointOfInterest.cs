@@ -20,7 +20,7 @@ namespace NodeCanvas.Tasks.Enemy
 
         protected override void OnExecute()
         {
-            Variable<List<Transform>> list = blackboard.GetVariable<List<Transform>>(bbVarName);
+            Variable<List<Probinsyano2.PointOfInterest>> list = blackboard.GetVariable<List<Probinsyano2.PointOfInterest>>(bbVarName);
             // Throws when index is outside the list.
             saveAs.value = list.value[index].gameObject;
             EndAction();
