@@ -9,6 +9,7 @@ namespace GarleLin {
 		[SerializeField] string debugImportString;
 
 		public void Import(string json) {
+			JsonReader.Deserialize<InventoryData>(json);
 		}
 
 		[EasyEditor.Inspector]

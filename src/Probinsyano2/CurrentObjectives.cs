@@ -31,7 +31,7 @@ namespace Probinsyano2
 		/// <summary>
 		/// Folder under Resources where objective assets are loaded by name.
 		/// </summary>
-		private const string path = "Objectives\\";
+		private const string path = "Objectives/";
 		private const string playerPrefsKey = "CurrentObjectiveNames";
 
 		/// <summary>

@@ -70,7 +70,7 @@ namespace Probinsyano2
             // RemoveSelectedObjective.
             ResetRemainingObjectiveTypes();
 
-            currentPool = PlayerPrefsPlus.GetInt("AP2_ObjectivesCurrentPool", 0);
+            currentPool = PlayerPrefsPlus.GetInt("ObjectivesCurrentPool", 0);
 
             // This count is only increased by GetRemainingObjectives, so it must start at zero
             // before that is called.
@@ -708,6 +708,7 @@ namespace Probinsyano2
                     // Kinds are reset before the rebuild, so every kind is selectable again in the
                     // new pool.
                     ResetRemainingObjectiveTypes();
+                    GetAllObjectives(currentPool);
                     GetRemainingObjectives(currentPool);
                 }
             }
