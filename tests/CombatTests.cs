@@ -341,7 +341,9 @@ namespace Game.Tests
         {
             var prefab = Prefab("Enemy");
             prefab.AddComponent<Killable>();
-            prefab.AddComponent<KillableListenerCustom>();
+            // The prefab's own wiring (as in the Inspector) stays through every respawn.
+            int dispatched = 0;
+            prefab.AddComponent<KillableListenerCustom>().OnHealthDepleted.AddListener(() => dispatched++);
             Transform enemy = PoolBoss.Spawn(prefab.transform, Vector3.zero, Quaternion.identity, pool.transform);
             var listener = enemy.GetComponent<KillableListenerCustom>();
             int killed = 0, despawned = 0;
@@ -354,7 +356,7 @@ namespace Game.Tests
 
             Assert.Same(enemy, PoolBoss.Spawn(prefab.transform, Vector3.zero, Quaternion.identity, pool.transform));
             enemy.GetComponent<Killable>().TakeDamage(1);
-            Assert.Equal((1, 1), (killed, despawned));
+            Assert.Equal((1, 1, 2), (killed, despawned, dispatched));
         }
     }
 }

@@ -14,11 +14,21 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [SerializeField] List<Delegate> calls = new List<Delegate>();
+        // The first calls are persistent, as if wired in the Inspector: a copy made by Instantiate
+        // holds its source's listeners as persistent ones, which RemoveListener and
+        // RemoveAllListeners leave in place, as Unity does.
+        int persistentCount;
 
+        internal void MakePersistent() { persistentCount = calls.Count; }
         protected void Add(Delegate call) { calls.Add(call); }
-        protected void Remove(Delegate call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
-        public int GetListenerCount() { return calls.Count; }
+
+        protected void Remove(Delegate call)
+        {
+            int i = calls.LastIndexOf(call);
+            if (i >= persistentCount) calls.RemoveAt(i);
+        }
+
+        public void RemoveAllListeners() { calls.RemoveRange(persistentCount, calls.Count - persistentCount); }
 
         protected void InvokeAll(Action<Delegate> invoke)
         {

@@ -139,6 +139,7 @@ namespace UnityEngine
                     if (engine ? !f.IsInitOnly : IsSerialized(f))
                         f.SetValue(clone, CopyValue(f.GetValue(value), f.GetValue(clone), map, engine));
             }
+            (clone as Events.UnityEventBase)?.MakePersistent();
             return clone;
         }
 
