@@ -15,8 +15,8 @@ namespace DarkTonic.CoreGameKit
 
         static WorldVariableTracker() { EngineHost.OnReset(() => variables.Clear()); }
 
-        /// <summary>False: there is no loading phase, a variable is ready when first asked for.</summary>
-        public static bool IsInitializing { get { return false; } }
+        /// <summary>True while the scene has not run its first frame: the tracker sets up the scene's variables as the scene starts.</summary>
+        public static bool IsInitializing { get { return Time.frameCount == 0; } }
 
         public static InGameWorldVariable GetWorldVariable(string variableName)
         {

@@ -118,7 +118,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity = true;
 
         public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
         public void AddRelativeForce(float x, float y, float z) { AddForce(transform.rotation * new Vector3(x, y, z)); }

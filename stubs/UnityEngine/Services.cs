@@ -102,7 +102,7 @@ namespace UnityEngine
         internal static void Clear() { width = 1920; height = 1080; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
