@@ -41,19 +41,19 @@ namespace Subscription.Internal
         public string MobileNumber
         {
             get { return mobileNumber; }
-            set { mobileNumber = value ?? ""; PlayerPrefs.SetString(MobileNumberKey, mobileNumber); PlayerPrefs.Save(); }
+            set { mobileNumber = value ?? ""; PlayerPrefs.SetString(MobileNumberKey, mobileNumber); }
         }
 
         public string FacebookId
         {
             get { return facebookId; }
-            set { facebookId = value ?? ""; PlayerPrefs.SetString(FacebookIdKey, facebookId); PlayerPrefs.Save(); }
+            set { facebookId = value ?? ""; PlayerPrefs.SetString(FacebookIdKey, facebookId); }
         }
 
         public int DailyReward
         {
             get { return dailyReward; }
-            set { dailyReward = value; PlayerPrefs.SetInt(DailyRewardKey, value); PlayerPrefs.Save(); }
+            set { dailyReward = value; PlayerPrefs.SetInt(DailyRewardKey, value); }
         }
 
         /// <summary>True when the player registered with a mobile number or with Facebook.</summary>

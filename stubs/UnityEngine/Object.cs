@@ -17,7 +17,6 @@ namespace UnityEngine
         public virtual string name { get { return objectName; } set { objectName = value; } }
         public HideFlags hideFlags;
 
-        public int GetInstanceID() { return instanceId; }
 
         internal static bool IsAlive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 

@@ -125,7 +125,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~4;
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static IEnumerable<Collider> Colliders(int layerMask)

@@ -97,7 +97,6 @@ namespace plyGame
                     if (a != null && a.def != null)
                         PlayerPrefs.SetFloat(c.Key(a), a.baseValue);
             }
-            PlayerPrefs.Save();
         }
     }
 }
