@@ -235,8 +235,8 @@ namespace Game.Tests
             exit.isTrigger = true;
             exit.gameObject.AddComponent<HostageDespawner>();
 
-            // Spawned at the scene root, where root is the hostage's own top object.
-            Transform hostage = PoolBoss.Spawn(prefab.transform, new Vector3(0f, 0f, 5f), Quaternion.identity, null);
+            // Spawned under the PoolBoss, as SpawnHostageWave does.
+            Transform hostage = PoolBoss.Spawn(prefab.transform, new Vector3(0f, 0f, 5f), Quaternion.identity, PoolBoss.Trans);
             EngineHost.Step();
             Assert.True(hostage.gameObject.activeSelf);
             hostage.position = Vector3.zero;

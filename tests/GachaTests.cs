@@ -103,6 +103,8 @@ public class GachaTests : EngineTest
         EngineHost.Run(2f);
         Assert.Equal((3f, 2, "Pistol"), (pistol.XP.Value, pistol.currLevel, updated));
         Assert.Equal(3f, PlayerPrefs.GetFloat("plyGame.Pistol.xp")); // saved
+        reward.Repaint("Pistol", 2); // pulled again while held: the card shows the amount
+        Assert.Equal("x2", Get<FormattedText>(reward, "amountText").GetComponent<TextMeshProUGUI>().text);
     }
 
     [Fact]
@@ -273,7 +275,7 @@ public class GachaTests : EngineTest
         var (buttons, counters) = (Four<Button>(), Four<TextMeshProUGUI>());
         var panel = Fill(Make<PowerupsDisplayHandler>(), ("powerupsData", data), ("powerupsButtons", buttons), ("powerupsCounters", counters),
             ("powerupsTimers", Four<Image>()), ("itemsID", L("firstaid", "armor", "combo", "grenade")), ("showPosition", Go()));
-        Fill(Make<PowerupsHandler>(), ("powerupsDisplayHandler", panel));
+        var use = Fill(Make<PowerupsHandler>(), ("powerupsDisplayHandler", panel));
         EngineHost.Step();
         Assert.Equal("2", counters[0].text);
         Assert.False(buttons[1].interactable || counters[1].enabled); // none stored
@@ -285,6 +287,10 @@ public class GachaTests : EngineTest
         EngineHost.Run(2.1f);
         panel.UpdateFirstAidButton(); // the button spends one
         Assert.Equal((1, "1", false), (DBManager.GetPlayerData("firstaid").AsInt, counters[0].text, buttons[0].interactable));
+        EngineHost.Run(2.1f);
+        use.UseFirstAid(); panel.UpdateFirstAidButton(); // the last one, as the button is wired
+        EngineHost.Run(2.1f);
+        Assert.Equal((0, false), (DBManager.GetPlayerData("firstaid").AsInt, buttons[0].interactable)); // stays off
     }
 
     [Fact]
@@ -297,12 +303,16 @@ public class GachaTests : EngineTest
         List<GameObject> Three() => Enumerable.Range(0, 3).Select(_ => Go()).ToList();
         var medals = Three();
         var texts = new[] { "bronze", "silver", "gold" }.Select(t => Text(t)).ToList();
-        var pause = Fill(Make<PauseDisplayHandler>(), ("missionText", Text()), ("hostageText", Text()), ("scoreText", Text()), ("medals", medals),
+        var pause = CombatScene.Load<PauseDisplayHandler>("Pause", ("missionText", Text()), ("hostageText", Text()), ("scoreText", Text()), ("medals", medals),
             ("emptyMedals", Three()), ("medalsTexts", texts), ("tutorialObjects", Go()), ("turorialStamp", Go()));
         EngineHost.Step();
         Assert.Equal(new[] { "Mission1", "4", "250", "100\n1 Hostage", "0\n2 Hostages", "300\n3 Hostages" },
             new[] { "missionText", "hostageText", "scoreText" }.Select(f => Get<TextMeshProUGUI>(pause, f).text).Concat(texts.Select(t => t.text)));
         Assert.Equal(new[] { true, true, false }, medals.Select(m => m.activeSelf));
+        pause.gameObject.SetActive(false); // resumed, then paused again
+        (Var("RescuedHostages").CurrentIntValue, Var("CurrentScore").CurrentIntValue) = (5, 420);
+        pause.gameObject.SetActive(true);
+        Assert.Equal(("5", "420", "100\n1 Hostage"), (Get<TextMeshProUGUI>(pause, "hostageText").text, Get<TextMeshProUGUI>(pause, "scoreText").text, texts[0].text));
     }
 
     [Fact]

@@ -288,6 +288,9 @@ namespace Game.Tests
             Assert.True(panel.empty.TrueForAll(m => m.activeSelf));
             Assert.False(panel.tutorial.activeSelf);
             Assert.False(panel.stamp.activeSelf);
+            EngineHost.Get<List<MissionData>>(panel.handler, "missions")[0].bronzeMedalRequirements[1] = 0;
+            panel.handler.UpdateText(Level);
+            Assert.Equal("<#D44A32FF>500</color> Score\n0 Hostages", panel.texts[0].text);
         }
 
         [Theory]

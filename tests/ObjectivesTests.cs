@@ -222,7 +222,11 @@ namespace Game.Tests
         {
             Boot(Pool("A"), Pool("B"));
             var selector = holder.GetComponent<ObjectivesSelector>();
-            for (int i = 3; i < 14; i++) Assert.StartsWith("A", selector.SelectNewObjective(null).name);
+            // A kind the caller holds is skipped for this pick only; the holder keeps it.
+            int held = holder.remainingObjectiveTypes[0];
+            Assert.StartsWith("A", selector.SelectNewObjective(new List<ObjectiveType> { (ObjectiveType)held }).name);
+            Assert.Contains(held, holder.remainingObjectiveTypes);
+            for (int i = 4; i < 14; i++) Assert.StartsWith("A", selector.SelectNewObjective(null).name);
             var picked = selector.SelectNewObjective(null);
             Assert.StartsWith("B", picked.name);
             picked.progress = 1;

@@ -130,16 +130,16 @@ public class ServicesTests : EngineTest
     }
 
     [Fact]
-    public void FailedLoadShowsNoRowsAndALaterFetchLoads()
+    public void FailedLoadShowsNoRowsAndTheNextQuerySwitchLoads()
     {
         Gp.offline = true;
         var list = Screen(false, ("ann", 500));
         EngineHost.Run(1f);
         Assert.Equal(0, list.GetItemsCount());
         Gp.offline = false;
-        list.Fetch();
+        list.ChangeLeaderboardQuery(true);
         EngineHost.Run(1f);
-        Assert.Equal("1 ANN 500", Rows(list));
+        Assert.Equal("1 ANN 500 | -- Me --", Rows(list));
     }
 
     [Fact]

@@ -76,6 +76,13 @@ public class SmallTaskTests : EngineTest
         bb["Velocity"] = new Vector3(0f, 0f, 3f);
         Assert.Equal(Status.Success, new EnableRigidbody().ExecuteAction(bb, bb));
         Assert.True(rb.velocity == new Vector3(0f, 0f, 3f) && !rb.isKinematic);
+        rb.isKinematic = true;
+        var delayed = new EnableRigidbody { delay = 0.5f };
+        Assert.Equal(Status.Running, delayed.ExecuteAction(bb, bb));
+        EngineHost.Run(0.3f);
+        Assert.True(rb.isKinematic);
+        EngineHost.Run(0.3f);
+        Assert.True(delayed.status == Status.Success && !rb.isKinematic);
     }
 
     [Fact]

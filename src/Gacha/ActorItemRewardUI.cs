@@ -116,6 +116,7 @@ namespace Gacha {
                 newItem.gameObject.SetActive(true);
             } else {
                 amountText.gameObject.SetActive (true);
+                amountText.SetText (amount);
                 newItem.gameObject.SetActive (false);
             }
 

@@ -24,9 +24,12 @@ namespace Probinsyano2
 
             Debug.Log("Hostage Rescued");
 
-            // Despawns the root so the whole hostage hierarchy returns to the pool, not just the
-            // collider child.
-            PoolBoss.Despawn(other.transform.root);
+            // Despawns the hostage's top object, the one PoolBoss spawned under itself, so the whole
+            // hostage hierarchy returns to the pool, not just the collider child.
+            Transform hostage = other.transform;
+            while (hostage.parent != null && hostage.parent != PoolBoss.Trans)
+                hostage = hostage.parent;
+            PoolBoss.Despawn(hostage);
         }
     }
 }

@@ -125,7 +125,7 @@ namespace Probinsyano2
         /// </summary>
         string CheckIfPlural(string thisString, int currentAmount)
         {
-            if (currentAmount > 1)
+            if (currentAmount != 1)
             {
                 thisString = " Hostages";
                 return thisString;

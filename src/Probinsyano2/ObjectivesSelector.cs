@@ -20,9 +20,7 @@ namespace Probinsyano2
         //This function selects the objective that is non-repeatable and does not check if the objective is done
         public ObjectiveData SelectNewObjective(List<ObjectiveType> currentObjTypes)
         {
-            // This takes the holder's list itself, not a copy, so the removals below also change
-            // the holder's remainingObjectiveTypes.
-            objectiveTypeIndex = objectivesHolder.remainingObjectiveTypes;
+            objectiveTypeIndex = new List<int>(objectivesHolder.remainingObjectiveTypes);
 
             // Kinds already in use by the caller are excluded, so two active objectives never
             // share a kind.

@@ -33,9 +33,13 @@ public class PauseDisplayHandler : MonoBehaviour {
         UpdateContents();
     }
 
-    void UpdateContents() {
+    // The panel is shown with SetActive, so the hostages and score are read each time it is shown.
+    void OnEnable() {
         hostageText.text = WorldVariableTracker.GetWorldVariable("RescuedHostages").CurrentIntValue.ToString();
         scoreText.text = WorldVariableTracker.GetWorldVariable("CurrentScore").CurrentIntValue.ToString();
+    }
+
+    void UpdateContents() {
         UpdateMission();
     }
 

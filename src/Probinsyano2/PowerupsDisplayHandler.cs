@@ -147,7 +147,7 @@ namespace Probinsyano2
 
         /// <summary>
         /// Called once per second by the timer. With a cooldown of 10 the fill goes 0.1, 0.2 and so
-        /// on up to 1.0, then resets to 0 and re-enables the button.
+        /// on up to 1.0, then resets to 0 and re-enables the button while any are left.
         /// </summary>
         private void UpdateFirstAidTimer()
         {
@@ -157,7 +157,7 @@ namespace Probinsyano2
             // int. A cooldown of zero or less is never matched.
             if (firstAidSec == powerupsData.firstAidCooldown)
             {
-                powerupsButtons[0].interactable = true;
+                powerupsButtons[0].interactable = powerupsCount[0] > 0;
                 powerupsTimers[0].fillAmount = 0;
                 firstAidSec = 0;
                 isFirstAidOnCooldown = false;
@@ -170,7 +170,7 @@ namespace Probinsyano2
             powerupsTimers[1].fillAmount = armorSec / powerupsData.armorCooldown;
             if (armorSec == powerupsData.armorCooldown)
             {
-                powerupsButtons[1].interactable = true;
+                powerupsButtons[1].interactable = powerupsCount[1] > 0;
                 powerupsTimers[1].fillAmount = 0;
                 armorSec = 0;
                 isArmorOnCooldown = false;
@@ -183,7 +183,7 @@ namespace Probinsyano2
             powerupsTimers[2].fillAmount = comboBulletsSec / powerupsData.comboBulletsCooldown;
             if (comboBulletsSec == powerupsData.comboBulletsCooldown)
             {
-                powerupsButtons[2].interactable = true;
+                powerupsButtons[2].interactable = powerupsCount[2] > 0;
                 powerupsTimers[2].fillAmount = 0;
                 comboBulletsSec = 0;
                 isComboBulletsOnCooldown = false;
@@ -196,7 +196,7 @@ namespace Probinsyano2
             powerupsTimers[3].fillAmount = grenadeSec / powerupsData.grenadeCooldown;
             if (grenadeSec == powerupsData.grenadeCooldown)
             {
-                powerupsButtons[3].interactable = true;
+                powerupsButtons[3].interactable = powerupsCount[3] > 0;
                 powerupsTimers[3].fillAmount = 0;
                 grenadeSec = 0;
                 isGrenadeOnCooldown = false;

@@ -14,8 +14,11 @@ namespace NodeCanvas.Tasks.Enemy
 
         protected override void OnExecute()
         {
-            // OnExecute runs once, so when elapsedTime is still below delay the task never resumes
-            // here.
+            OnUpdate();
+        }
+
+        protected override void OnUpdate()
+        {
             if (elapsedTime < delay)
                 return;
 

@@ -178,6 +178,7 @@ namespace frame8.ScrollRectItemsAdapter.IncrementalItemFetchExample
 
         void GooglePlayManager_ActionScoresListLoaded(GP_LeaderboardResult obj) {
 	        GooglePlayManager.ActionScoresListLoaded -= GooglePlayManager_ActionScoresListLoaded;
+	        _Fetching = false;
 	        
 	        if (obj.IsSucceeded) { 
 		        loadedLeaderBoard = GooglePlayManager.Instance.GetLeaderBoard(Subscription.SubscriptionSettings.Instance.LeaderboardId);
