@@ -7,6 +7,7 @@ public class DestructibleEffect : MonoBehaviour
     public Animator myAnimator;
     public bool dissociateFromParent;
     public string idleTrigger = "Idle";
+    bool isDissociated;
 
     /// <summary>
     /// Shows the broken pieces and plays one destroy animation chosen at random.
@@ -16,7 +17,7 @@ public class DestructibleEffect : MonoBehaviour
     {
         // Detaching has to happen before the pieces are activated, so they are no longer tied to a
         // parent that may be hidden or moved.
-        if(dissociateFromParent)
+        if(dissociateFromParent && !isDissociated)
         {
             DissociateFromParent();
         }
@@ -35,17 +36,19 @@ public class DestructibleEffect : MonoBehaviour
     public void Reset()
     {
         SetElementsActive(false);
-        myAnimator.SetTrigger(idleTrigger);
+        if (myAnimator != null)
+            myAnimator.SetTrigger(idleTrigger);
     }
 
     void DissociateFromParent()
     {
         foreach(GameObject obj in destructibleElements)
         {
-            // Each call moves a piece up one level, so calling it twice lifts the pieces two
-            // levels. A piece already at the root has no grandparent.
+            // Each piece moves up one level, once: later plays find the pieces already lifted.
+            // A piece already at the root has no grandparent.
             obj.transform.parent = obj.transform.parent.parent;
         }
+        isDissociated = true;
     }
 
     void SetElementsActive(bool isActive)

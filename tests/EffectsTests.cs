@@ -35,6 +35,9 @@ namespace Game.Tests
             Assert.True(piece.activeInHierarchy);
             Assert.Same(detach ? effect.transform : holder.transform, piece.transform.parent);
             Assert.True(effect.myAnimator.GetBool("BreakA") ^ effect.myAnimator.GetBool("BreakB"));
+            effect.Reset();
+            effect.PlayDestructible(); // played again: the pieces are lifted once only
+            Assert.Same(detach ? effect.transform : holder.transform, piece.transform.parent);
         }
 
         [Fact]

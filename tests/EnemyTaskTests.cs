@@ -167,6 +167,13 @@ public class EnemyTaskTests : EngineTest, IDisposable
         Kill();
         Assert.Equal(new[] { "WaveDefeated" }, sector.eventsSent);
         Assert.Equal(new[] { "Rescued" }, hostage.eventsSent);
+        // Enemies all down before a late hostage spawns: the wave is still defeated.
+        wave = new SpawnHostageWave { hostage = wave.hostage, onWaveDefeatedEvent = "WaveDefeated", distinctEnemies = wave.distinctEnemies };
+        wave.hostage.delay = 5f;
+        wave.ExecuteAction(sector, sectorBb);
+        EngineHost.Run(0.1f);
+        Kill();
+        Assert.Equal(2, sector.eventsSent.Count);
     }
 
     [Fact]
@@ -242,6 +249,12 @@ public class EnemyTaskTests : EngineTest, IDisposable
         Assert.InRange(aim.IKPositionWeight, 0.4f, 0.6f);
         EngineHost.Run(0.55f);
         Assert.Equal((Status.Success, 1f), (peek.status, aim.IKPositionWeight));
+        // No fade: the Aim trigger still fires.
+        var quick = Agent();
+        peek = new Peek { aimIKLerpDuration = 0f };
+        peek.ExecuteAction(quick, quick);
+        Finish(peek);
+        Assert.True(quick.GetComponent<Animator>().GetBool("Aim"));
     }
 
     // Starts a burst from a pooled gunner with its shooter and warning handler at (x, 0, 10); camera at the origin looking +z, aim targets at z 1.

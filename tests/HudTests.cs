@@ -175,6 +175,14 @@ namespace Game.Tests
             Var("Coins").CurrentIntValue = 7;
             Assert.Equal("x7", Shown(listener));
             Assert.Equal(new[] { (3, 3), (3, 7) }, changes);   // the current value once at start, then the change
+
+            // A float variable's change goes out under the same key.
+            var gems = Make<WorldVariableDispatcher>();
+            gems.variableName = "Gems";
+            float got = 0f;
+            com.ootii.Messages.MessageDispatcher.AddListener("WORLD_VARIABLE_CHANGED_GEMS", m => got = ((WorldVariableData<float>)m.Data).newValue);
+            Var("Gems").CurrentFloatValue = 1.5f;
+            Assert.Equal(1.5f, got);
         }
 
         [Fact]

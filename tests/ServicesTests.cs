@@ -51,6 +51,10 @@ public class ServicesTests : EngineTest
         Assert.True(submit.Finished); // before the service answers
         EngineHost.Step();
         Assert.Equal("1. me 1000", Standings().Single().ToString());
+        listen.OnExit(); // the state left: later scores are not its own
+        Var("CurrentScore", 5);
+        Run(new LeaderboardScoreDispatcherTask());
+        Assert.Equal(1000, listen.score.Value);
     }
 
     [Theory, InlineData(false, false), InlineData(true, false), InlineData(true, true)]

@@ -46,6 +46,16 @@ public class SmallTaskTests : EngineTest
         Assert.InRange(ik.IKPositionWeight, 0.3f, 0.7f);
         EngineHost.Run(0.35f);
         Assert.Equal(0f, ik.IKPositionWeight);
+        // A fade stopped midway stops changing the weight.
+        foreach (ActionTask fade in new ActionTask[] { new BeginAim { lerpDuration = 0.5f }, new BreakAim { lerpDuration = 0.5f } })
+        {
+            fade.ExecuteAction(bb, bb);
+            EngineHost.Run(0.25f);
+            fade.Stop();
+            float weight = ik.IKPositionWeight;
+            EngineHost.Run(0.1f);
+            Assert.Equal(weight, ik.IKPositionWeight);
+        }
     }
 
     [Fact]

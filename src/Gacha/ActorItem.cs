@@ -72,7 +72,7 @@ namespace Gacha {
         /// </summary>
         public void Repaint(Actor actor){
             this.actor = actor;
-            if (gameObject.activeSelf) {
+            if (gameObject.activeInHierarchy) {
                 StartCoroutine (CoRepaint (actor));   
             }
         }

@@ -56,8 +56,9 @@ namespace Gacha {
                     InventoryManager.AddItem (item, (InventoryItemBase)null, true);
                     return true;
                 }
-                else return false;
+                else { Destroy (item.gameObject); return false; }
             } else {
+                Destroy (item.gameObject);
                 return false;
             }
         }

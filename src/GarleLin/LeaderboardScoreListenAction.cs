@@ -17,6 +17,10 @@ namespace GarleLin {
 			score.Value = scoreValue;
 			Finish();
 		}
+
+		public override void OnExit() {
+			MessageDispatcher.RemoveListener("LEADERBOARD_SCORE_SUBMIT", OnLeaderboardScoreSubmit);
+		}
 		
 	}
 }

@@ -21,7 +21,7 @@ namespace GarleLin {
 		/// </summary>
 		void Start () {
 			// screen is 4:3
-			if (Screen.width * 1.0f / (Screen.height * 1.0f) == 0.75f) {
+			if (Mathf.Min(Screen.width, Screen.height) * 1.0f / (Mathf.Max(Screen.width, Screen.height) * 1.0f) == 0.75f) {
 				if (orientation == ScreenOrientation.Portrait) {
 					targetWidth = 720;
 				} else {

@@ -47,7 +47,7 @@ namespace GarleLin {
 				newValue = newValue,
 				oldValue = oldVal
 			};
-			MessageDispatcher.SendMessage((object)"WORLD_VARIABLE_CHANGED", variableName, data, 0);
+			MessageDispatcher.SendMessage(this, "WORLD_VARIABLE_CHANGED_" + base.variableName.ToUpper(), data, 0f);
 		}
 	}
 

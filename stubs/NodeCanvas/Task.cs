@@ -21,6 +21,7 @@ namespace NodeCanvas.Framework
 
         Component boundAgent;
         IBlackboard boundBlackboard;
+        MonoBehaviour routineOwner;
 
         protected Task() { BindParameters(null); }
 
@@ -48,8 +49,11 @@ namespace NodeCanvas.Framework
             if (ReferenceEquals(owner, null)) owner = boundBlackboard as MonoBehaviour;
             if (ReferenceEquals(owner, null))
                 throw new InvalidOperationException(GetType().Name + " starts a coroutine but its agent has no MonoBehaviour to run it on.");
-            return owner.StartCoroutine(routine);
+            return (routineOwner = owner).StartCoroutine(routine);
         }
+
+        /// <summary>Stops a routine this task started.</summary>
+        protected void StopCoroutine(Coroutine routine) { if (routineOwner != null) routineOwner.StopCoroutine(routine); }
 
         /// <summary>Resolves the agent and binds the BBParameter fields; false (with an error logged) when the agent lacks the component the task needs.</summary>
         internal bool Bind(Component agentGiven, IBlackboard blackboardGiven)

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
-    /// <summary>An action of a PlayMaker state: the host sets its variables and calls OnEnter, as a state would.</summary>
+    /// <summary>An action of a PlayMaker state: the host sets its variables and calls OnEnter and OnExit, as a state would.</summary>
     public abstract class FsmStateAction
     {
         Fsm fsm = new Fsm();
@@ -14,6 +14,7 @@ namespace HutongGames.PlayMaker
         public bool Finished { get; private set; }
 
         public virtual void OnEnter() { }
+        public virtual void OnExit() { }
         public void Finish() { Finished = true; }
     }
 

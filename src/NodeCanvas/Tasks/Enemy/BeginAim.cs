@@ -18,13 +18,14 @@ namespace NodeCanvas.Tasks.Enemy
         public BBParameter<bool> endActionImmediate;
 
         private AimIK aimIK;
+        private Coroutine fade;
 
         protected override void OnExecute()
         {
             if (aimIK == null)
                 aimIK = agent.GetComponent<AimIK>();
 
-            StartCoroutine(LerpSolverWeight());
+            fade = StartCoroutine(LerpSolverWeight());
 
             // When true the task completes now while the coroutine keeps fading in the background.
             if (endActionImmediate.value)
@@ -44,6 +45,12 @@ namespace NodeCanvas.Tasks.Enemy
 
             if (!endActionImmediate.value)
                 EndAction(success: true);
+        }
+
+        protected override void OnStop()
+        {
+            if (!endActionImmediate.value)
+                StopCoroutine(fade);
         }
     }
 }

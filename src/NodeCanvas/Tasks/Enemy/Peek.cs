@@ -37,7 +37,7 @@ namespace NodeCanvas.Tasks.Enemy
 				return;
 			}
 
-			if (elapsedTime >= (delay.value + aimIKLerpDuration.value)) {
+			if (isTriggered && elapsedTime >= (delay.value + aimIKLerpDuration.value)) {
 				EndAction();
 				return;
 			}

@@ -131,7 +131,7 @@ namespace NodeCanvas.Tasks.Sector
 
 			// After the wave event is sent, the hostage's state machine is told to switch to its
 			// rescued state.
-			if (hostage.prefab != null) {
+			if (hostage.prefab != null && spawn != null) {
 				spawn.GetComponent<FSMOwner>().SendEvent(rescued);
 			}
 		}
