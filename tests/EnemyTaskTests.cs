@@ -269,7 +269,9 @@ public class EnemyTaskTests : EngineTest, IDisposable
             target.transform.position = new Vector3(0f, 0f, 1f);
         }
         var warning = Prefab("ShotWarning", typeof(RectTransform), typeof(Image), typeof(ShotWarning));
-        Fill(warning.GetComponent<ShotWarning>(), ("raycastableImage", warning.GetComponent<Image>()), ("spriteRectTransform", warning.transform));
+        var sprite = new GameObject("Sprite", typeof(RectTransform)).transform;
+        sprite.SetParent(warning.transform);
+        Fill(warning.GetComponent<ShotWarning>(), ("raycastableImage", warning.GetComponent<Image>()), ("spriteRectTransform", sprite));
         var gunner = Prefab("Gunner", typeof(Animator), typeof(AimIK), typeof(ShotController), typeof(ShotWarningHandler), typeof(EnemyWeaponShooter));
         var handler = Fill(gunner.GetComponent<ShotWarningHandler>(), ("shotOrigin", gunner.transform), ("shotWarningPrefab", warning.transform));
         Fill(gunner.GetComponent<EnemyWeaponShooter>(), ("shotController", gunner.GetComponent<ShotController>()), ("origin", gunner.transform),
@@ -313,6 +315,8 @@ public class EnemyTaskTests : EngineTest, IDisposable
         EngineHost.Run(2f);
         Assert.True(pool.transform.Find("RedBullet").position == new Vector3(0f, 0f, 1f));
         Assert.Null(Warning()); // retired when its bullet reached the target
+        pool.GetComponentInChildren<ShotWarningHandler>().SpawnIndicator();
+        Assert.True(Warning().transform.GetChild(0).localScale == Vector3.one); // reused at full size
     }
 
     [Fact]

@@ -360,6 +360,8 @@ namespace Game.Tests
         public void PlayerMovesToTheAnnouncedStopPointAtItsHeightAndSignalsArrival()
         {
             var mover = MakePlayer();
+            mover.enabled = false;
+            mover.enabled = true;   // still hears the points
             var heard = Listen();
             int ended = 0;
             mover.OnMovementEnded.AddListener(() => ended++);

@@ -198,10 +198,10 @@ public class PlayerTaskTests : EngineTest
         Box("Wall", Scenery, 30);
         var crate = Box("Crate", Destroyable, 40, tag: "Cement").AddComponent<Killable>();
         var holes = Listen("SpawnBulletHole", "SpawnGrassBulletHole", "SpawnCementBulletHole");
-        foreach (float z in new[] { 19.5f, 39.5f, 29.5f, 9.5f, 50f }) Arrive(z, (int)z);
+        foreach (float z in new[] { 50f, 19.5f, 39.5f, 29.5f, 9.5f, 50f }) Arrive(z, (int)z);
         Assert.Equal(new[] { 9, 50 }, hurt);
         Assert.False(crate.gameObject.activeSelf);
-        // The untagged wall gets no hole; at z 50, with nothing near, the head hit last is hit.
+        // The first shot finds nothing yet; the untagged wall gets no hole; at z 50, with nothing near, the head hit last is hit.
         Assert.Equal(new[] { "SpawnGrassBulletHole" + Z(19.5f), "SpawnCementBulletHole" + Z(39.5f), "SpawnBulletHole" + Z(9.5f), "SpawnBulletHole" + Z(50) }, holes);
     }
 
@@ -286,6 +286,12 @@ public class PlayerTaskTests : EngineTest
         new WeaponEquipTask { playerEquip = e }.Run(pc);
         Assert.Same(guns[0], e.currentWeapon);
         Assert.False(guns[1].gameObject.activeSelf || expired.Check(pc));
+        // A pickup over a timed weapon takes no flash nor expiry from it.
+        MessageDispatcher.SendMessageData("WeaponAcquired", 1);
+        MessageDispatcher.SendMessageData("WeaponAcquired", 0);
+        flashes = 0;
+        EngineHost.Run(9f);
+        Assert.Equal((0, 1), (flashes, outOfAmmo.Count));
     }
 
     [Fact]

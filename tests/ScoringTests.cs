@@ -223,6 +223,7 @@ namespace Game.Tests
             MakeStreakTimer();
             Hit(MessageEvents.ENEMY_KILLED, Head);
             EngineHost.Step(0.25f);
+            timer.StartTimer(1f);   // dropped by the break
             MessageDispatcher.SendMessage(message);
             Assert.Equal(1, breaks);
             EngineHost.Run(10f, 0.25f);
@@ -283,6 +284,12 @@ namespace Game.Tests
             MessageDispatcher.SendMessage(MessageEvents.ENEMY_KILLED);
             Assert.Equal(shown * 30, Points);
             Assert.Equal(shown == 1, effect.activeSelf);
+            // After a pause, the next kill starts a new count.
+            multi.enabled = false;
+            multi.enabled = true;
+            EngineHost.Run(1f, 0.1f);
+            MessageDispatcher.SendMessage(MessageEvents.ENEMY_KILLED);
+            Assert.Equal(shown * 30, Points);
         }
 
         [Theory]

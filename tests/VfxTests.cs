@@ -220,6 +220,8 @@ namespace Game.Tests
         public void PlayerStopZoomsInAndRunZoomsOutWithCameraFitOff(string message, float y, float pitch, float fov)
         {
             var rig = CameraRig(out _, out CameraFit fit);
+            rig.enabled = false;
+            rig.enabled = true;   // still hears the player
             MessageDispatcher.SendMessage(message);
             Assert.False(fit.enabled);
 

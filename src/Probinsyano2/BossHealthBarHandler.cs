@@ -69,7 +69,7 @@ namespace Probinsyano2
         }
         void OnDisable()
         {
-            if (enabled)
+            if (!enabled)
                 return;
 
             MessageDispatcher.RemoveListener(MessageEvents.BOSS_SPAWNED, ShowBar);
@@ -77,6 +77,8 @@ namespace Probinsyano2
 
             MessageDispatcher.RemoveListener(MessageEvents.BOSS_ESCAPED, HideBar);
             MessageDispatcher.RemoveListener(MessageEvents.BOSS_KILLED, HideBar);
+
+            enabled = false;
         }
         void OnDestroy()
         {

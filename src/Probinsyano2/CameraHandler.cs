@@ -53,10 +53,10 @@ namespace Probinsyano2
 
         #region Messages
         /// <summary>
-        /// Listeners are added in Start but removed in both OnDisable and OnDestroy, so re-enabling
-        /// does not add them back.
+        /// Listeners are added in OnEnable and removed in OnDisable and OnDestroy, so re-enabling
+        /// adds them back.
         /// </summary>
-        private void Start() {
+        private void OnEnable() {
             MessageDispatcher.AddListener(MessageEvents.PLAYER_ARRIVED_STOP, OnPlayerArrived);
             MessageDispatcher.AddListener(MessageEvents.PLAYER_RUN, OnPlayerRun);
         }

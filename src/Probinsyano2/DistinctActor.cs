@@ -1,11 +1,13 @@
 namespace Probinsyano2
 {
+    using System;
     using System.Collections.Generic;
     using UnityEngine;
 
     /// <summary>
     /// Shared per-actor spawn and behaviour settings.
     /// </summary>
+    [Serializable]
     public abstract class DistinctActor {
         public GameObject prefab;
         public PointOfInterest spawnPoint;

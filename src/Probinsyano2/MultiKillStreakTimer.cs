@@ -80,9 +80,9 @@ namespace Probinsyano2
         private void StopTimer()
         {
             TimersManager.ClearTimer(UpdateTimer);
-            // The elapsed time resets, but previousTimeKilled keeps its value, so the next delta
-            // may be negative and pass the limit.
+            // The elapsed time resets, and so does the last kill, so the next kill is a first one.
             milliseconds = 0;
+            previousTimeKilled = 0;
         }
 
         private void UpdateTimer()

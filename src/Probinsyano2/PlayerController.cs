@@ -576,6 +576,8 @@ namespace Probinsyano2
             {
                 nearestObject = lastNearestObject;
             }
+            if (nearestObject == null)
+                return;
 
             // The layer name is read after the fallback, so the hit effect follows the target hit.
             var layerMask = LayerMask.LayerToName(nearestObject.gameObject.layer);

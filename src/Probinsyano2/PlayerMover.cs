@@ -24,7 +24,7 @@ namespace Probinsyano2 {
 		public UnityEvent OnMovementStarted;
 		public UnityEvent OnMovementEnded;
 
-		private void Start () {
+		private void OnEnable () {
 			MessageDispatcher.AddListener (MessageEvents.NEW_TRIGGER_POINT, StoreNextPoint);
 		}
 

@@ -122,8 +122,8 @@ namespace Probinsyano2 {
 				comboBulletsMultiplier = WorldVariableTracker.GetWorldVariable ("ComboBulletsMultiplier").CurrentIntValue;
 				isHolding = true;
 
-				// The loop sound is latched on the first continuous shot. prevHoldingValue is
-				// never reset here, so later weapons keep the first clip name.
+				// The loop sound is latched on the first continuous shot of each hold;
+				// StopShootContinuously clears prevHoldingValue for the next one.
 				if (!prevHoldingValue) {
 					continuousSfx = weapon.sfxClipName;
 					prevHoldingValue = isHolding;
@@ -155,6 +155,7 @@ namespace Probinsyano2 {
 
 		public void StopShootContinuously () {
             isHolding = false;
+			prevHoldingValue = false;
 			onStopContinuousShoot.Invoke (continuousSfx);
 		}
 

@@ -59,6 +59,12 @@ namespace Probinsyano2
             }
         }
 
+        private void OnSpawned()
+        {
+            // A pooled indicator comes back at full size, not at the scale its last bullet left.
+            spriteRectTransform.localScale = Vector3.one;
+        }
+
         public void DespawnBulletFollowTarget()
         {
             // Tapping does nothing while reloading or when shooting is disabled.

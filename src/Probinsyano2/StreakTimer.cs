@@ -95,6 +95,7 @@ namespace Probinsyano2
         public void StopTimer()
         {
             TimersManager.ClearTimer(UpdateTimer);
+            CancelInvoke("SetTimer");
             // Clearing also zeroes the count, so a restart always gets the full limit.
             seconds = 0;
         }

@@ -75,6 +75,8 @@ namespace Probinsyano2
             // Clears a warning loop left running by a previous timed weapon so its flash stops on
             // switch.
             TimersManager.ClearTimer(FiveSecondsWarning);
+            TimersManager.ClearTimer(ResetWeapon);
+            StopAllCoroutines();
             weaponIndex = weapon;
             playerBlackboard["OutOfAmmo"] = false;
             WorldVariableTracker.GetWorldVariable("CurrentWeapon").CurrentIntValue = weaponIndex;
@@ -171,6 +173,7 @@ namespace Probinsyano2
         /// </summary>
         public void ResetWeapon()
         {
+            TimersManager.ClearTimer(FiveSecondsWarning);
             if(playerBlackboard.GetValue<bool>("isHideToRun") == false)
             {
                 isTimeUp = true;
