@@ -291,6 +291,13 @@ public class GachaTests : EngineTest
         use.UseFirstAid(); panel.UpdateFirstAidButton(); // the last one, as the button is wired
         EngineHost.Run(2.1f);
         Assert.Equal((0, false), (DBManager.GetPlayerData("firstaid").AsInt, buttons[0].interactable)); // stays off
+        MadLevel.currentLevelName = "Tutorial"; // its one grenade is lent; the stored ones stay
+        DBManager.SetPlayerData("grenade", new JSONData(4));
+        var lent = Fill(Make<PowerupsDisplayHandler>(), ("powerupsData", data), ("powerupsButtons", Four<Button>()), ("powerupsCounters", Four<TextMeshProUGUI>()),
+            ("powerupsTimers", Four<Image>()), ("itemsID", L("firstaid", "armor", "combo", "grenade")), ("showPosition", Go()));
+        EngineHost.Step();
+        lent.UpdateGrenadeButton();
+        Assert.Equal(4, DBManager.GetPlayerData("grenade").AsInt);
     }
 
     [Fact]

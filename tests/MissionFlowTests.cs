@@ -188,11 +188,12 @@ namespace Game.Tests
         [Fact]
         public void SkippingResultsShowsFinalValuesAndEarnedMedalsAtOnce()
         {
-            var screen = PlayAndShowResults(1200, 2, 30);
+            var screen = PlayAndShowResults(1200, 2, 30, bonusStars: 5);
             screen.handler.StartSequence();
             EngineHost.Run(0.2f);
             screen.handler.StopSequence();
-            Assert.Equal(new[] { "1200", "2", "30" }, Array.ConvertAll(screen.results, t => t.text));
+            screen.handler.StopSequence();   // the bonus is applied once
+            Assert.Equal(new[] { "1200", "2", "35" }, Array.ConvertAll(screen.results, t => t.text));
 
             EngineHost.Step();
             Assert.True(screen.medals[1].activeSelf);

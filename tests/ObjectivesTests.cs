@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using com.ootii.Messages;
 using DarkTonic.CoreGameKit;
 using GarleLin;
 using MadLevelManager;
@@ -18,6 +19,7 @@ namespace Game.Tests
     public class ObjectivesTests : EngineTest
     {
         CurrentObjectives current;
+        ObjectiveData held;   // already in the list at start
         ObjectivesHolder holder;
         ObjectivesDisplayHandler display;
         readonly ObjectiveEventSender sender;
@@ -54,6 +56,7 @@ namespace Game.Tests
         void Boot(params ObjectivesPoolData[] pools)
         {
             current = ScriptableObject.CreateInstance<CurrentObjectives>();
+            if (held != null) current.currentObjectives.Add(held);
             var go = new GameObject("ObjectivesSystem");
             go.SetActive(false);
             holder = go.AddComponent<ObjectivesHolder>();
@@ -122,6 +125,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ObjectiveAlreadyListedIsTrackedAndKeptInStepWithTheTwoAdded()
+        {
+            held = Objective();
+            (held.category, held.goal, held.isWaiting) = (ObjectiveType.NoHit, 2, false);
+            Boot(Pool("A"));
+            Play(ObjectiveType.NoHit);
+            Assert.Equal(1, held.progress);
+            MessageDispatcher.SendMessageData(MessageEvents.OBJECTIVE_COMPLETED, 2);
+            Assert.Equal(3, current.currentObjectives.Select(o => o.category).Distinct().Count());
+        }
+
+        [Fact]
         public void GameplayMessagesRaiseTheProgressOfCurrentObjectives()
         {
             Boot(Pool("A"));
@@ -161,9 +176,12 @@ namespace Game.Tests
             Play(current.currentObjectives[0].category, 2);
             int rankUps = 0;
             EndLevel();
+            display.OnIncompleteObjective();   // a callback past the third adds nothing
             EngineHost.Get<UnityEvent>(display, "OnRankUp").AddListener(() => rankUps++);
             display.OnCheckRank();
             EngineHost.Run(2f);
+            display.UpdateBars();   // shown again: nothing new earned
+            display.OnCheckRank();
             Assert.Equal(60f, actor.XP.Value);
             Assert.Equal(2, actor.currLevel);
             Assert.Equal(1, rankUps);
@@ -195,6 +213,7 @@ namespace Game.Tests
             Boot(Pool("A"));   // next start: fresh assets, only PlayerPrefs kept
             Assert.Equal(names, current.currentObjectives.Select(o => o.name));
             Assert.Equal(1, current.currentObjectives[0].progress);
+            Assert.DoesNotContain((int)current.currentObjectives[0].category, holder.remainingObjectiveTypes);   // its kind has none left
             Play(current.currentObjectives[0].category);
             Assert.Equal(2, current.currentObjectives[0].progress);
         }

@@ -90,6 +90,13 @@ namespace Probinsyano2
             // otherwise the loaded objectives are kept and re-tracked as they are.
             if (currentObjectives.currentObjectives.Count < 3 && PlayerPrefsPlus.GetInt("ObjectivesCurrentPool", 0) == 0)
             {
+                // The objectives already listed are tracked and their categories listed first, so
+                // currentTypes stays index-aligned with the list.
+                for (int ctr = 0; ctr < currentObjectives.currentObjectives.Count; ctr++)
+                {
+                    objectivesTracker.StartTracking(currentObjectives.currentObjectives[ctr].category);
+                    currentTypes.Add(currentObjectives.currentObjectives[ctr].category);
+                }
                 for (int ctr = currentObjectives.currentObjectives.Count; ctr < 3; ctr++)
                     GetNewObjective();
             }

@@ -68,7 +68,12 @@ namespace Probinsyano2
         public void StopSequence()
         {
             if (showSequenceRoutine != null)
+            {
                 StopCoroutine(showSequenceRoutine);
+                // Skipped before the bonus step: the bonus is applied here, once.
+                showSequenceRoutine = null;
+                ShowBonus();
+            }
             TimersManager.ClearTimer(ShowMedal);
             DOTween.Kill(resultTextsTweener[0]);
             DOTween.Kill(resultTextsTweener[1]);
@@ -119,6 +124,7 @@ namespace Probinsyano2
             yield return new WaitForSeconds(0.5f*medalsAchieved);
 
             //Show bonus
+            showSequenceRoutine = null;
             ShowBonus();
 
             yield return null;

@@ -48,7 +48,7 @@ namespace Probinsyano2 {
         private ActorClass actor;
         private float origXPosition;
         
-        void Start() {
+        void Awake() {
             origXPosition = this.transform.position.x;
         }
 

@@ -148,6 +148,7 @@ namespace Probinsyano2 {
             currentRewardContainer = new int[0];
             currentXPContainer = new int[0];
             totalReward = 0;
+            totalXP = 0;
             currentRewardContainer = new int[objectivesBars.Count];
             currentXPContainer = new int[objectivesBars.Count];
             for(int i = 0; i < objectivesBars.Count; i++) {
@@ -179,9 +180,9 @@ namespace Probinsyano2 {
 
         public void CheckCounter() {
             Debug.LogError("CheckCounter" + rewardCounter);
-            // Waits for three callbacks, so this assumes three bars. totalReward is reset in
-            // UpdateBars but totalXP is not, so XP adds up over repeated calls.
-            if(rewardCounter >= 3 && isPopup && MadLevelManager.MadLevel.currentLevelName != "Tutorial") {
+            // Waits for three callbacks, so this assumes three bars. The totals, reset in
+            // UpdateBars, are added once, at the third.
+            if(rewardCounter == 3 && isPopup && MadLevelManager.MadLevel.currentLevelName != "Tutorial") {
                 for(int i = 0; i < objectivesBars.Count; i++) {
                     totalReward += currentRewardContainer[i];
                     totalXP += currentXPContainer[i];

@@ -161,6 +161,9 @@ namespace Probinsyano2
             yield return new WaitForSeconds(3f);
 
             GetRemainingObjectives(currentPool);
+            // A kind with no untouched entry left is not selectable, as RemoveSelectedObjective
+            // does for a kind it empties.
+            remainingObjectiveTypes.RemoveAll(typeIndex => remainingObjectives[typeIndex].Count == 0);
 
             yield return new WaitForSeconds(2f);
 

@@ -28,9 +28,8 @@ namespace Probinsyano2
 
             TimeSpan diff = timestamp - UnbiasedTime.Instance.Now();
 
-            // Days are not checked, so only the hours, minutes and seconds parts of the remaining
-            // time decide the result.
-            if (diff.Hours <= 0 && diff.Minutes <= 0 && diff.Seconds <= 0)
+            // The days, hours, minutes and seconds parts of the remaining time decide the result.
+            if (diff.Days <= 0 && diff.Hours <= 0 && diff.Minutes <= 0 && diff.Seconds <= 0)
             {
                 // The key is deleted once the timer finishes, so the next check also falls back to
                 // now and reports it as finished.

@@ -83,9 +83,8 @@ public class PauseDisplayHandler : MonoBehaviour {
         "\n" + MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "BronzeHostage").ToString() + CheckIfPlural(default, MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "BronzeHostage"));
         medalsTexts[1].text = medalsTexts[1].text.Replace("silver", (MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "SilverScore")).ToString()) + 
         "\n" + MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "SilverHostage").ToString() + CheckIfPlural(default, MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "SilverHostage"));
-        // Gold always says "Hostages" and does not check for a count of one.
         medalsTexts[2].text = medalsTexts[2].text.Replace("gold", (MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "GoldScore")).ToString()) + 
-        "\n" + MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "GoldHostage").ToString() + " Hostages";
+        "\n" + MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "GoldHostage").ToString() + CheckIfPlural(default, MadLevelManager.MadLevelProfile.GetLevelInteger(MadLevelManager.MadLevel.currentLevelName, "GoldHostage"));
 
         for(int i = 0; i < medalsAchieved; i++) {
                 medals[i].SetActive(true);

@@ -273,7 +273,9 @@ namespace Probinsyano2
             powerupsCount[3] = powerupsCount[3] - 1;
             powerupsCounters[3].text = powerupsCount[3].ToString();
 
-            DBManager.SetPlayerData(itemsID[3], new JSONData(powerupsCount[3]));
+            // The tutorial's grenade is lent, not read from storage, so the stored count is kept.
+            if (MadLevel.currentLevelName != "Tutorial")
+                DBManager.SetPlayerData(itemsID[3], new JSONData(powerupsCount[3]));
 
             if (powerupsCount[3] == 0)
             {
