@@ -17,7 +17,7 @@ namespace Probinsyano2
         [SerializeField]
         UnityEvent onMultiKillStreak;
 
-        private float milliseconds;
+        private float seconds;
         private float previousTimeKilled;
         private float currentTimeKilled;
         private bool hasGrenadeExploded;
@@ -25,7 +25,7 @@ namespace Probinsyano2
         // Use this for initialization
         void Start()
         {
-            milliseconds = 0;
+            seconds = 0;
             previousTimeKilled = 0;
             currentTimeKilled = 0;
         }
@@ -54,7 +54,7 @@ namespace Probinsyano2
             // kill", so a kill in the first 0.1 s is not remembered.
             if (previousTimeKilled > 0)
             {
-                currentTimeKilled = milliseconds;
+                currentTimeKilled = seconds;
                 float deltaTime = currentTimeKilled - previousTimeKilled;
                 previousTimeKilled = currentTimeKilled;
 
@@ -68,7 +68,7 @@ namespace Probinsyano2
             }
             else
             {
-                previousTimeKilled = milliseconds;
+                previousTimeKilled = seconds;
             }
         }
 
@@ -81,13 +81,13 @@ namespace Probinsyano2
         {
             TimersManager.ClearTimer(UpdateTimer);
             // The elapsed time resets, and so does the last kill, so the next kill is a first one.
-            milliseconds = 0;
+            seconds = 0;
             previousTimeKilled = 0;
         }
 
         private void UpdateTimer()
         {
-            milliseconds += 0.1f;
+            seconds += 0.1f;
         }
     }
 }
