@@ -116,15 +116,15 @@ namespace Probinsyano2
                 var coeff = -relativePos.sqrMagnitude / (2f * Vector3.Dot(relativeVel, relativePos));
                 return Mathf.Max(0f, coeff);
             }
-            var abc = Vector3.Dot(relativeVel, relativePos) * 2f;
-            var sqrtPart = abc * abc - 4f * sqrCoeff * relativePos.sqrMagnitude;
+            var linearCoeff = Vector3.Dot(relativeVel, relativePos) * 2f;
+            var sqrtPart = linearCoeff * linearCoeff - 4f * sqrCoeff * relativePos.sqrMagnitude;
 
             if (sqrtPart > 0f) //2 solutions
             {
                 var sqrtResult = Mathf.Sqrt(sqrtPart);
 
-                var coeffAdd = (-abc + sqrtResult) / (2f * sqrCoeff);
-                var coeffSub = (-abc - sqrtResult) / (2f * sqrCoeff);
+                var coeffAdd = (-linearCoeff + sqrtResult) / (2f * sqrCoeff);
+                var coeffSub = (-linearCoeff - sqrtResult) / (2f * sqrCoeff);
                 // Prefer the earliest positive root; when neither is positive the result clamps to
                 // 0, i.e. aim at the current position.
                 if (coeffAdd > 0f)
@@ -133,7 +133,7 @@ namespace Probinsyano2
             }
 
             //1 solution (sqrtPart == 0) OR complex (sqrtPart < 0)
-            return sqrtPart < 0f ? 0f : Mathf.Max(-abc / (2f * sqrCoeff), 0f);
+            return sqrtPart < 0f ? 0f : Mathf.Max(-linearCoeff / (2f * sqrCoeff), 0f);
         }
     }
 }
