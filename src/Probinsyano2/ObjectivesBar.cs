@@ -63,7 +63,7 @@ namespace Probinsyano2 {
             else barCurrentValue = objective.progress;
             // Division is done in float; with goal 10 and value 4 the fill is 0.4. A goal of zero
             // gives infinity or NaN.
-            barImage.fillAmount = (float) (barCurrentValue / (float) barMaxValue);
+            barImage.fillAmount = barCurrentValue / (float) barMaxValue;
             descriptionText.text = objective.description;
             // Example: progress 3 of goal 4 gives 75, shown as "75%" after truncation.
             percentage = ((float) barCurrentValue / (float) objective.goal) * 100f;
@@ -91,7 +91,7 @@ namespace Probinsyano2 {
         }
 
         void UpdateContents() {
-            barImage.fillAmount = (float) (barCurrentValue / (float) objectiveReference.goal);
+            barImage.fillAmount = barCurrentValue / (float) objectiveReference.goal;
             percentageText.text = ((int) percentage).ToString() + "%";
         }
 
