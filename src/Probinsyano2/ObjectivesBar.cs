@@ -134,7 +134,7 @@ namespace Probinsyano2 {
             // move from.
             this.transform.position = new Vector3(origXPosition - 20, this.transform.position.y, 0);
 
-            ComponentExtensions.rectTransform(this).DOMoveX(originRefTransform.position.x, 0.5f);
+            this.rectTransform().DOMoveX(originRefTransform.position.x, 0.5f);
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace Probinsyano2 {
                 HideBar();
                 this.transform.position = new Vector3(origXPosition - 20, this.transform.position.y, 0);
             } else {
-                ComponentExtensions.rectTransform(this).DOMoveX(origXPosition + 15, 0.5f);
+                this.rectTransform().DOMoveX(origXPosition + 15, 0.5f);
                 // Delay matches the 0.5 s slide so the object is not disabled mid-tween.
                 Invoke("HideBar", 0.5f);
             }
@@ -165,12 +165,12 @@ namespace Probinsyano2 {
         {
             this.transform.position = new Vector3(origXPosition - 20, this.transform.position.y, 0);
 
-            ComponentExtensions.rectTransform(this).DOMoveX(origXPosition, 0.5f);
+            this.rectTransform().DOMoveX(origXPosition, 0.5f);
         }
         
         [Inspector]
         public void Hide() {
-            ComponentExtensions.rectTransform(this).DOMoveX(origXPosition + 15, 0.5f);
+            this.rectTransform().DOMoveX(origXPosition + 15, 0.5f);
         }
 
         #endregion
