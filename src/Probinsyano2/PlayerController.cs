@@ -517,9 +517,9 @@ namespace Probinsyano2
 
             for (int i = 0; i < objectsNear.Length; i++)
             {
-                var layerMask = LayerMask.LayerToName(objectsNear[i].gameObject.layer);
+                var layerName = LayerMask.LayerToName(objectsNear[i].gameObject.layer);
 
-                switch (layerMask)
+                switch (layerName)
                 {
                     case "Kevlar":
                     case "Helmet":
@@ -580,20 +580,20 @@ namespace Probinsyano2
                 return;
 
             // The layer name is read after the fallback, so the hit effect follows the target hit.
-            var layerMask = LayerMask.LayerToName(nearestObject.gameObject.layer);
+            var layerName = LayerMask.LayerToName(nearestObject.gameObject.layer);
 
             if (nearestObject.transform.GetComponent<Damageable>() != null)
             {
                 nearestObject.transform.GetComponent<Damageable>().DealDamage(bulletDamage);
             }
-            else if (layerMask == "Destroyable")
+            else if (layerName == "Destroyable")
             {
                 // Destroyable objects without a Damageable take damage through Core GameKit's
                 // Killable.
                 nearestObject.transform.GetComponent<Killable>().TakeDamage(bulletDamage);
             }
 
-            switch (layerMask)
+            switch (layerName)
             {
                 case "Kevlar":
                 case "Helmet":
