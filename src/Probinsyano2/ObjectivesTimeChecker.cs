@@ -44,14 +44,14 @@ namespace Probinsyano2
         {
             // Zero, which is also the default when the key is missing, means no saved timer. Any
             // other value is treated as DateTime.ToBinary output.
-            long tempMillisecondstamp = Convert.ToInt64(PlayerPrefs.GetString(prefsKey, "0"));
-            if (tempMillisecondstamp == 0)
+            long binaryTimestamp = Convert.ToInt64(PlayerPrefs.GetString(prefsKey, "0"));
+            if (binaryTimestamp == 0)
             {
                 return defaultValue;
             }
             else
             {
-                return DateTime.FromBinary(tempMillisecondstamp);
+                return DateTime.FromBinary(binaryTimestamp);
             }
         }
     }
