@@ -93,7 +93,6 @@ namespace NodeCanvas.Tasks.Sector
 			yield return new WaitForSeconds(hostage.delay);
 
 			Transform hostagePrefab = hostage.prefab.transform;
-			ItemDropTable dropTable = hostage.dropTable;
 			bool overrideDropTable = true;
 
 			// The special prefab replaces the regular one only when this node allows it and at
