@@ -11,9 +11,9 @@ namespace GarleLin {
 		public FsmEvent fail;
 
 		public override void OnEnter() {
-			var freshLocked = MadLevelProfile.GetProfileString(MadLayout.FreshUnlockedLevelProperty);
+			var freshUnlocked = MadLevelProfile.GetProfileString(MadLayout.FreshUnlockedLevelProperty);
 			// Null and empty both mean no fresh level; MapDemo.Reset writes empty.
-			if (freshLocked != null && freshLocked != string.Empty) {
+			if (freshUnlocked != null && freshUnlocked != string.Empty) {
 				Fsm.Event(pass);
 			} else {
 				Fsm.Event(fail);
