@@ -22,7 +22,7 @@ namespace GarleLin {
 		[EasyEditor.Inspector]
 		public void ImportDebug() {
 			// Deserializing runs the property setters, which write straight into the store.
-			var json = JsonReader.Deserialize<InventoryData>(debugImportString);
+			JsonReader.Deserialize<InventoryData>(debugImportString);
 		}
 	}
 }
