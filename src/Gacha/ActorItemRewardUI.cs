@@ -89,7 +89,7 @@ namespace Gacha {
                 isFinishedBarSmooth = false;
                 // The bar is first shown one point ahead, and the real XP is raised half a second
                 // later.
-                actorItem.RepaintBar ((int)(currentExp + 1), expNextLevel, true);
+                actorItem.RepaintBar (currentExp + 1, expNextLevel, true);
                 yield return new WaitForSeconds (0.5f);
                 exp.ChangeBaseValueBy (1);
                 actorItem.Repaint ();
