@@ -14,7 +14,7 @@ namespace NodeCanvas.Tasks.Player{
 		public BBParameter<WeaponReloader> weaponReloader;
 
 		/// <summary>
-		/// Assumes the weightReloader binding is set, since its value is read without a null check.
+		/// Assumes the weaponReloader binding is set, since its value is read without a null check.
 		/// </summary>
 		protected override bool OnCheck() {
 			if (weaponReloader.value.isOutOfAmmo == true) {
